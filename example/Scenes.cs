@@ -182,7 +182,7 @@ public static class Scenes
     static T[] Named<T>(string prefix, int first, int count) where T : UnityEngine.Object, new() =>
         Enumerable.Range(first, count).Select(i => Named<T>(prefix + i)).ToArray();
 
-    static TextAsset Asset(string name) =>
+    public static TextAsset Asset(string name) =>
         new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Texts", name + ".txt"))) { name = name };
 
     static AudioSource Audio(string name, string clip, bool loop = false)

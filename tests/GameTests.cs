@@ -26,7 +26,7 @@ public class GameTests
     static bool Shown(string name) => GameObject.Find(name) != null;
     static string Said(string name) => Get<Text>(name).text;
     static string Video() => Get<VideoPlayer>("screen").clip.name;
-    static string[] Lines(string name) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Texts", name + ".txt")).Split('\n');
+    static string[] Lines(string name) => Scenes.Asset(name).text.Split('\n');
     static void Click(string name) => Assert.Null(Host.Click(name));
 
     static void Novel(int chapter, int clicks)
