@@ -37,7 +37,7 @@ public class my_novel : MonoBehaviour
         }
 
         now_novel_idx = my_global.now_novel_idx;
-        str_talk_s = tgt_txtdata_talk_s[now_novel_idx].text.Split(char.Parse("\n"));
+        str_talk_s = tgt_txtdata_talk_s[now_novel_idx].text.Split('\n');
 
         tgt_txt_waku.SetActive(false);
         obj_eff_novel_s[now_novel_idx].SetActive(true);
