@@ -89,8 +89,7 @@ public class my_game : MonoBehaviour
     }
     public void call_nextprev_video(int add)
     {
-        int tgt_idx = 0;
-        tgt_idx = now_video_idx + add;
+        int tgt_idx = now_video_idx + add;
         if (tgt_idx < 0 || tgt_vide_s.Length <= tgt_idx)
         {
             return;
